@@ -75,6 +75,8 @@ public class gradebook:ISerializable
 		    sections[nsections].addsubfunc("%",0,0,true);
 			sections[nsections].addsubfunc((nsections).ToString(),0,1,true);
 			sections[nsections].addsubfunc("let",0,2,true);
+			sections[nsections].addsubfunc("avT",0,3,true);
+			sections[nsections].addsubfunc("T",0,4,true);
 			nsections++;	  
 		  keycontrols[0]=false;
           keycontrols[1]=true;
@@ -127,9 +129,9 @@ public class gradebook:ISerializable
 	        cgradeset[11]="D-";
 	        cgradeset[12]="F";
         // Row labels are only built when there are students; ldisty is bumped before use, so the
-        // first label sits at 101.
+        // first label sits at 126, beside the first row of cells.
         int ldistx = 0;
-        int ldisty = 81;
+        int ldisty = 106;
         if(nstu!=0){
         for(int i=0;i<300;i++)
                     {

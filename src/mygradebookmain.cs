@@ -22,6 +22,11 @@ namespace ElreMex
 		[STAThread]
 		static void Main(string[] args)
 		{
+			if (!checklic())
+			{
+				System.Windows.Forms.MessageBox.Show("No valid License.lic beside the program: get one from your vendor.", "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+				return;
+			}
 			// A single argument makes a new form from that argument in place of the default one.
 			if (args.Length == 1)
 			{

@@ -95,11 +95,14 @@ namespace ElreMex
                 {
                     mygradebookmain.mainform.haschanged = true;
                 }
-                bool needtoredraw = ((addedit)fff).needtoredraw;
+                this.percent = ((addedit)fff).trackBar1.Value;
+                if (((addedit)fff).needtoredraw)
+                {
+                    mygradebookmain.gbook.calculate();
+                    mygradebookmain.gbook.set_controls(30);
+                    mygradebookmain.gbook.calculate();
+                }
             }
-            // The slider value is copied back whatever the dialog result, so Cancel still updates
-            // percent; only OK can mark the gradebook as changed.
-            this.percent = ((addedit)fff).trackBar1.Value;
             fff.Dispose();
         }
 
@@ -182,14 +185,14 @@ namespace ElreMex
         /// </summary>
         public void rem_controls()
         {
-            MainForm mm = mygradebookmain.mainform;
+            frm_main mm = mygradebookmain.mainform;
             mm.Controls.Remove(this.btn_sec);
             for (int j = 0; j < nsubsec; j++)
                 this.subsections[j].rem_controls();
         }
         public void add_controls()
         {
-            MainForm mm = mygradebookmain.mainform;
+            frm_main mm = mygradebookmain.mainform;
 
             mm.Controls.AddRange(new System.Windows.Forms.Control[]
                 {

@@ -130,6 +130,7 @@ namespace ElreMex
 			else if(spassed.secindex!=0 && spassed.secindex == mygradebookmain.gbook.nsections-1)
 			{
 				dval = 100;
+				spassed.points = dval;
 				this.Text = dval.ToString();
 			}
 			else
