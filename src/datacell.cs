@@ -195,8 +195,8 @@ public class datacell : TextBox,ISerializable {
 			this.changed = false;
 			this.stuname = this.prevstuname;
 			this.dval = this.prevdval;
-			// The restored value is always written as a number, even in a name cell.
-			this.Text = this.dval.ToString();
+			if(this.Left < 40) { this.Text = this.stuname; }
+			else { this.Text = this.dval.ToString(); }
 			this.colorandtypecheck();
 	}
 	public void tselect() {
