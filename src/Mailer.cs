@@ -273,6 +273,7 @@ namespace ElreMex
 				TheWriter = new StreamWriter(TheStream);
 				DataWriter = new StreamWriter(TheStream);
 				TheWriter.AutoFlush = true;
+				TheWriter.NewLine = "\r\n";
 				DataWriter.AutoFlush  = true;
 				return true;
 			}
