@@ -128,9 +128,13 @@ namespace ElreMex
 
 		private void frm_main_Load(object sender, System.EventArgs e)
 		{
-			// A file that can't be opened at the start leaves a new book in its place.
+			// A file that can't be opened at the start leaves a new book, with no file, in its
+			// place.
 			if (!load || !open(path))
+			{
+				path = "";
 				newbook();
+			}
 		}
 
 		/// <summary>

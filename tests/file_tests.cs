@@ -53,6 +53,11 @@ namespace ElreMex.Tests
 			Assert.ThrowsAny<Exception>(() => f.openbook(temp("missing.gbk")));
 			Assert.Same(g, gui.book);
 			Assert.True(f.Controls.Contains(gui.cell(2, 0, 0)));
+			// Given to Main, it is reported and a new book with no file takes its place.
+			gui.whenshown("MessageBoxForm", box => gui.click(box, "OK"));
+			frm_main started = gui.mainwindow(file, true);
+			Assert.Equal("", started.path);
+			Assert.Equal(3, gui.book.nstu);
 			File.Delete(file);
 		}
 
