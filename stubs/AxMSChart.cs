@@ -1,9 +1,11 @@
 // STAND-IN for the ActiveX MSChart control (AxMSChart20Lib.AxMSChart and MSChart20Lib), which needs
 // COM and can't be had on this platform. It is not a renderer: it keeps the grid of values and
 // labels that mplots fills (1-based Row/Column cursor) and paints it plainly, a line per column
-// across the rows, with the row labels along the bottom and the column labels and title as text.
+// across the rows, with the row labels along the bottom and the title and column labels as text
+// along the top.
 // Only the members that mplots calls are here.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -139,7 +141,7 @@ namespace AxMSChart20Lib
 					max = Math.Max(max, value(data[r, c]));
 			if (max == 0)
 				max = 1;
-			Rectangle area = new Rectangle(40, 30, Math.Max(Width - 160, 1), Math.Max(Height - 70, 1));
+			Rectangle area = new Rectangle(40, 30, Math.Max(Width - 80, 1), Math.Max(Height - 70, 1));
 			g.DrawString(Title.Text, Font, Brushes.Black, 40, 5);
 			g.DrawRectangle(Pens.Gray, area);
 			float step = rows > 1 ? (float)area.Width / (rows - 1) : 0;
@@ -148,14 +150,16 @@ namespace AxMSChart20Lib
 			Color[] colors = { Color.Blue, Color.Red, Color.Green, Color.Orange, Color.Purple, Color.Brown };
 			for (int c = 0; c < columns; c++)
 			{
-				PointF[] pts = new PointF[rows];
+				// Rows that were given no data are left out of the line.
+				List<PointF> pts = new List<PointF>();
 				for (int r = 0; r < rows; r++)
-					pts[r] = new PointF(area.Left + r * step, area.Bottom - (float)(value(data[r, c]) / max * area.Height));
+					if (data[r, c] != null)
+						pts.Add(new PointF(area.Left + r * step, area.Bottom - (float)(value(data[r, c]) / max * area.Height)));
 				Color color = colors[c % colors.Length];
-				if (rows > 1)
-					g.DrawLines(new Pen(color, 2), pts);
+				if (pts.Count > 1)
+					g.DrawLines(new Pen(color, 2), pts.ToArray());
 				if (c < columnlabels.Length)
-					g.DrawString(columnlabels[c], Font, new SolidBrush(color), area.Right + 10, area.Top + c * 15);
+					g.DrawString(columnlabels[c], Font, new SolidBrush(color), area.Left + 240 + c * 70, 5);
 			}
 		}
 	}
