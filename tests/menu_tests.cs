@@ -66,11 +66,17 @@ namespace ElreMex.Tests
 			gui.menu(gui.cell(2, 0, 1), 4);
 			mplots m = Application.OpenForms.OfType<mplots>().Single();
 			AxMSChart chart = gui.ctl<AxMSChart>(m, "axMSChart2");
-			chart.Row = 2;
-			chart.Column = 3;
-			Assert.Equal("S3", chart.RowLabel);
-			Assert.Equal("T2", chart.ColumnLabel);
-			Assert.Equal("6", chart.Data);
+			for (short r = 1; r <= 2; r++)
+			{
+				chart.Row = r;
+				Assert.Equal("S" + (r + 1), chart.RowLabel);
+				for (short c = 1; c <= 3; c++)
+				{
+					chart.Column = c;
+					Assert.Equal("T" + (c - 1), chart.ColumnLabel);
+					Assert.Equal(((r - 1) * 3 + c).ToString(), chart.Data);
+				}
+			}
 			gui.click(m, "Rows -> Colums");
 			chart.Row = 3;
 			chart.Column = 1;
