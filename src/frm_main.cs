@@ -145,15 +145,12 @@ namespace ElreMex
 		{
 			gradebook g = new gradebook(true);
 			mygradebookmain.gbook = g;
-			for (int i = 0; i < g.nsections; i++)
+			foreach (subsection s in columns())
 			{
-				for (int j = 0; j < g.sections[i].nsubsec; j++)
+				for (int k = 0; k < g.nstu; k++)
 				{
-					for (int k = 0; k < g.nstu; k++)
-					{
-						g.sections[i].subsections[j].txb_svalin[k] = new datacell(k);
-						g.sections[i].subsections[j].txb_svalin[k].MaxLength = 256;
-					}
+					s.txb_svalin[k] = new datacell(k);
+					s.txb_svalin[k].MaxLength = 256;
 				}
 			}
 			g.setgpa();
