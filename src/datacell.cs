@@ -350,6 +350,7 @@ public class datacell : TextBox,ISerializable {
 		}
 			// forward
 		if(this.Left >= 40 &&  e.KeyChar == ' ') { 
+				e.Handled = true;
 				mygradebookmain.gbook.calculate();
 				// SelectNextControl(…, true, false, …) moves forward in tab order without
 				// wrapping.

@@ -149,7 +149,10 @@ namespace ElreMex
 				this.AcceptsReturn = true;
 			}
 			if(this.Left>=40 && e.KeyChar == ' ')
+			{
+				e.Handled = true;
 				this.tupdate();
+			}
 			if(e.KeyChar == (char)Keys.Return)
 			{
 				this.Multiline = false;

@@ -104,7 +104,7 @@ namespace ElreMex.Tests
 		}
 
 		[Fact]
-		public void enter_moves_down_and_the_right_arrow_moves_right()
+		public void enter_moves_down_the_right_arrow_moves_right_and_a_space_moves_on_without_typing()
 		{
 			frm_main f = gui.mainwindow();
 			datacell a = gui.cell(2, 0, 0);
@@ -114,6 +114,20 @@ namespace ElreMex.Tests
 			datacell c = gui.cell(2, 0, 1);
 			c.txb_on_keyup(c, new KeyEventArgs(Keys.Right));
 			Assert.Same(gui.cell(2, 1, 1), f.ActiveControl);
+			// A space in a score cell or a points box is a move key, not text.
+			datacell d = gui.cell(2, 1, 1);
+			d.Text = "15";
+			d.SelectAll();
+			gui.type(d, ' ');
+			Assert.Same(gui.cell(2, 1, 2), f.ActiveControl);
+			Assert.Equal("15", d.Text);
+			sval p = gui.book.sections[2].subsections[1].lbl_pval;
+			f.ActiveControl = p;
+			p.Text = "12";
+			p.SelectAll();
+			gui.type(p, ' ');
+			Assert.Equal("12", p.Text);
+			Assert.Equal(12, gui.book.sections[2].subsections[1].points);
 		}
 	}
 }

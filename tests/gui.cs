@@ -71,6 +71,16 @@ namespace ElreMex.Tests
 		}
 
 		/// <summary>
+		/// Types a character into a box as a key press from the keyboard reaches it.
+		/// </summary>
+		public static void type(TextBox box, char key)
+		{
+			Message m = Message.Create(box.Handle, 0x0102, (IntPtr)key, IntPtr.Zero);
+			typeof(TextBox).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(box, new object[] { m });
+		}
+
+		/// <summary>
 		/// Runs act on the modal dialog of the given type (or of that type name) once it is up,
 		/// from a timer that its own message loop runs.
 		/// </summary>
