@@ -600,7 +600,7 @@ public class datacell : TextBox,ISerializable {
 							if(this.mx > left && left+25 > e.X+this.Left &&
 							 down < this.my+15 && up > e.Y+this.Top)
 							{
-		if(e.Y+this.Top < mygradebookmain.mainform.Top+50 || this.Left+e.X < 50 )
+		if(e.Y+this.Top < 50 || this.Left+e.X < 50 )
 			this.scroll = true;
 					if(mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].selected)
 							this.scroll = false; // do not want ie 1000 uses of this
@@ -612,9 +612,10 @@ public class datacell : TextBox,ISerializable {
 						this.scrollpos.X = this.scrollpos.X * -1;
 					
 					prev = 0;
-					step = e.Y+this.Top - (mygradebookmain.mainform.Top-100);
+					// step is how far the pointer is inside the 50 px zone at the top of the form.
+					step = e.Y+this.Top - 50;
 					step = step * -1;
-					if(e.Y+this.Top < mygradebookmain.mainform.Top+50) {
+					if(e.Y+this.Top < 50) {
 						if(foo) {
 							prev = this.scrollpos.Y;
 							// Upward scroll uses twice the step, not four times as in the downward
@@ -670,7 +671,7 @@ public class datacell : TextBox,ISerializable {
 							 down < this.my+15 && up+15 > e.Y+this.Top)
 							{
 						
-		if(e.Y+this.Top < mygradebookmain.mainform.Top+100 || e.X + this.Left > mygradebookmain.mainform.Width-100 )
+		if(e.Y+this.Top < 100 || e.X + this.Left > mygradebookmain.mainform.Width-100 )
 			this.scroll = true;
 					if(mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].selected)
 							this.scroll = false; // do not want ie 1000 uses of this
@@ -682,9 +683,9 @@ public class datacell : TextBox,ISerializable {
 						this.scrollpos.X = this.scrollpos.X * -1;
 					
 					prev=0;
-					step = e.Y+Top - (mygradebookmain.mainform.Top-100);
+					step = e.Y+Top - 100;
 					step = step * -1;
-					if(e.Y+this.Top < mygradebookmain.mainform.Top-100) {
+					if(e.Y+this.Top < 100) {
 						if(foo) {
 							prev = this.scrollpos.Y;
 							this.scrollpos.Y -= step*2;

@@ -202,8 +202,8 @@ namespace ElreMex
 					}
 					return;
 				}
-				// Drag up and right: selects cells and may scroll up or right; the vertical test
-				// uses the form's Top, not its height.
+				// Drag up and right: selects cells and may scroll up, within 100 pixels of the
+				// form's top, or right.
 				if (e.Y+Top < my && e.X+Left > mx)
 				{
 					cor=true;
@@ -219,7 +219,7 @@ namespace ElreMex
 								if (mx-25 < lefts && lefts < e.X+Left
 									&& bot < my+15 && tops+15 > e.Y+Top)
 								{
-									if (e.Y+Top < mygradebookmain.mainform.Top+100
+									if (e.Y+Top < 100
 										||e.X+Left > mygradebookmain.mainform.Width-100)
 									{
 										scroll=true;
@@ -240,9 +240,9 @@ namespace ElreMex
 											scrollpos.X=scrollpos.X*-1;
 										}
 										int tot=0;
-										int tempy=e.Y+Top-(mygradebookmain.mainform.Top-100);
+										int tempy=e.Y+Top-100;
 										tempy=tempy*-1;
-										if (e.Y+Top < mygradebookmain.mainform.Top-100)
+										if (e.Y+Top < 100)
 										{
 											if (cor)
 											{	
@@ -278,7 +278,7 @@ namespace ElreMex
 											if (cor)
 											{
 												tot=scrollpos.X;
-												scrollpos.X-=tempy*4;
+												scrollpos.X+=tempy*4;
 												mygradebookmain.mainform.AutoScrollPosition=scrollpos;
 												mx += (mygradebookmain.mainform.AutoScrollPosition.X+tot);
 												cor=false;

@@ -298,7 +298,7 @@ namespace ElreMex
 								if(mx > l && (l+25) > (lbl_pval.Left+e.X) && (t+15) > my && t < (lbl_pval.Top+e.Y))
 								{
 									//Scroll Down 
-									if(((lbl_pval.Top+e.Y) > mygradebookmain.mainform.Height-100 )||((e.X+lbl_pval.Left) < mygradebookmain.mainform.Left-100 ))
+									if(((lbl_pval.Top+e.Y) > mygradebookmain.mainform.Height-100 )||((e.X+lbl_pval.Left) < 100 ))
 										scroll = true;
 							
 									if(mygradebookmain.gbook.sections[sec_].subsections[subsec_].txb_svalin[is_].selected == true)
@@ -329,7 +329,7 @@ namespace ElreMex
 											}
 										}
 
-										ty = ((e.X+lbl_pval.Left)-(mygradebookmain.mainform.Left-100));
+										ty = ((e.X+lbl_pval.Left)-100);
 										if(ty<0)
 											ty*=-1;
 									
@@ -338,7 +338,7 @@ namespace ElreMex
 										if(scrollpos.Y<0)
 											scrollpos.Y = scrollpos.Y*-1;
 								
-										if(e.X+lbl_pval.Left < mygradebookmain.mainform.Left-100)
+										if(e.X+lbl_pval.Left < 100)
 										{
 											if(bscroll==true)
 											{

@@ -104,6 +104,36 @@ namespace ElreMex.Tests
 		}
 
 		[Fact]
+		public void dragging_out_toward_an_edge_scrolls_the_window_that_way()
+		{
+			frm_main f = gui.mainwindow();
+			// Where the window is on the screen makes no difference.
+			f.Location = new Point(0, 0);
+			f.ClientSize = new Size(300, 150);
+			// From a cell, up and left to the top.
+			f.AutoScrollPosition = new Point(0, 1000);
+			int y = f.AutoScrollPosition.Y;
+			datacell a = gui.cell(2, 1, 2);
+			a.OnMouseDown(a, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+			a.OnMouseMove(a, new MouseEventArgs(MouseButtons.Left, 0, -10, 10 - a.Top, 0));
+			Assert.True(f.AutoScrollPosition.Y > y);
+			// From a row number, up and right past the right margin.
+			f.ClientSize = new Size(300, 260);
+			f.AutoScrollPosition = new Point(200, 0);
+			numlbl n = gui.book.lbl_num[2];
+			n.OnMouseDown(n, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+			n.OnMouseMove(n, new MouseEventArgs(MouseButtons.Left, 0, f.Width - 50 - n.Left, -20, 0));
+			Assert.True(f.AutoScrollPosition.X < -200);
+			// From a column's points, down and left to the left edge.
+			subsection s = gui.book.sections[3].subsections[2];
+			f.AutoScrollPosition = new Point(gui.cell(3, 0, 0).Left - f.AutoScrollPosition.X - 50, 0);
+			int x = f.AutoScrollPosition.X;
+			s.OnMouseDown(s.lbl_pval, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+			s.OnMouseMove(s.lbl_pval, new MouseEventArgs(MouseButtons.Left, 0, 55 - s.lbl_pval.Left, 50, 0));
+			Assert.True(f.AutoScrollPosition.X > x);
+		}
+
+		[Fact]
 		public void enter_moves_down_the_right_arrow_moves_right_and_a_space_moves_on_without_typing()
 		{
 			frm_main f = gui.mainwindow();
