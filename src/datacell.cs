@@ -40,6 +40,7 @@ public class datacell : TextBox,ISerializable {
 				this.KeyPress += new KeyPressEventHandler( txb_on_keydwn );
 				this.KeyUp += new KeyEventHandler( txb_on_keyup );
 				this.GotFocus += new System.EventHandler( on_foc );
+				this.LostFocus += new System.EventHandler( off_foc );
 				this.TextChanged += new System.EventHandler(this.on_ch);
 				this.MouseDown += new MouseEventHandler(this.OnMouseDown);
 				this.MouseUp += new MouseEventHandler(this.OnMouseUp);
@@ -306,11 +307,14 @@ public class datacell : TextBox,ISerializable {
 					if(this.dval != -999) {
 						if(this.isnum(this.Text) && 
 							this.Text != "." && this.Text != ".." && this.Text != "..." && this.Text != "...." &&
-							this.Text != " " && this.Text != "" && this.isvalid(this.Text)){
+							this.Text != " " && (this.Text != "" || this.Focused) && this.isvalid(this.Text)){
+							// A cell emptied while it has the focus stays empty for the new value;
+							// off_foc stores "0" if it is left empty.
 							if(this.Text.Length > 0) {
 								// The checks above ensure Parse sees at most one '.' and at least
-								// one digit, since ".", "..", "...", "...." and "" are rejected.
-								this.dval = double.Parse(this.Text);
+								// one digit, since ".", "..", "...", "...." are rejected and "" is
+								// passed over. isnum allows only '.' as the decimal point.
+								this.dval = double.Parse(this.Text, System.Globalization.CultureInfo.InvariantCulture);
 								// calculate runs after every accepted edit unless gbook.nocalc is
 								// set, which can hold off recalculation during bulk changes.
 								if(!mygradebookmain.gbook.nocalc)

@@ -201,7 +201,8 @@ namespace ElreMex {
 		
 		}
 
-		dval = double.Parse(Text);
+		// isnum allows only '.' as the decimal point.
+		dval = double.Parse(Text, System.Globalization.CultureInfo.InvariantCulture);
 		
 		// Values outside 0-4 reset to 0; the Text write re-enters this handler and parses "0.0".
 		if(dval<0 || dval>4)

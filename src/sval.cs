@@ -114,7 +114,8 @@ namespace ElreMex
 							// four-character display.
 							if(this.Text.Length>4)
 								this.Text = this.Text.Remove(4,this.Text.Length-4);
-							dval = Double.Parse(this.Text);
+							// isnum allows only '.' as the decimal point.
+							dval = Double.Parse(this.Text, System.Globalization.CultureInfo.InvariantCulture);
 							spassed.points = dval;
 							this.tupdate();
 						}

@@ -1,6 +1,9 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using ElreMex;
 using Xunit;
@@ -65,6 +68,43 @@ namespace ElreMex.Tests
 			gui.cell(2, 0, 1).Text = "1x";
 			Assert.Equal("0", gui.cell(2, 0, 1).Text);
 			Assert.Equal("0", gui.cell(5, 0, 1).Text);
+			// A cell emptied while it is edited stays empty for the new score, and is 0 when it
+			// is left empty.
+			datacell c = gui.cell(2, 0, 2);
+			c.Focus();
+			c.Text = "";
+			Assert.Equal("", c.Text);
+			gui.type(c, '5');
+			Assert.Equal("5", c.Text);
+			Assert.Equal(5, c.dval);
+			c.Text = "";
+			gui.leave(c);
+			Assert.Equal("0", c.Text);
+			Assert.Equal(0, c.dval);
+		}
+
+		[Fact]
+		public void numbers_typed_with_a_dot_keep_their_value_under_a_comma_culture()
+		{
+			gui.mainwindow();
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				gui.book.sections[2].subsections[0].lbl_pval.Text = "2.5";
+				Assert.Equal(2.5, gui.book.sections[2].subsections[0].points);
+				gui.cell(2, 0, 0).Text = "1.5";
+				Assert.Equal(1.5, gui.cell(2, 0, 0).dval);
+				totaledit d = new totaledit(5);
+				d.Show();
+				gui.ctl<Panel>(d, "panel1").Controls.OfType<gpacell>().Single(g => g.index == 79).Text = "3.5";
+				Assert.Equal(3.5, gui.book.gpaset[79]);
+				d.Close();
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]

@@ -81,6 +81,15 @@ namespace ElreMex.Tests
 		}
 
 		/// <summary>
+		/// Takes the focus from a box, as a click elsewhere does.
+		/// </summary>
+		public static void leave(Control box)
+		{
+			typeof(Control).GetMethod("OnLostFocus", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(box, new object[] { EventArgs.Empty });
+		}
+
+		/// <summary>
 		/// Runs act on the modal dialog of the given type (or of that type name) once it is up,
 		/// from a timer that its own message loop runs.
 		/// </summary>
