@@ -29,7 +29,11 @@ namespace ElreMex {
 	
 	KeyPress += new KeyPressEventHandler(txb_on_keydwn);
 	KeyUp += new KeyEventHandler(txb_on_keyup);
+	LostFocus += new EventHandler(off_foc);	
 	TextChanged += new EventHandler(on_ch);	
+	MouseDown+=new MouseEventHandler(OnMouseDown);
+	MouseUp+=new MouseEventHandler(OnMouseUp);
+	MouseMove +=new MouseEventHandler(OnMouseMove);
 	
 	BorderStyle=BorderStyle.None;
 	AcceptsTab=false;
@@ -237,9 +241,11 @@ namespace ElreMex {
 	AcceptsReturn=true;
 	}
 
-	// Space commits and advances only for cells placed at least 40 pixels from the left edge.
+	// Space commits and advances only for cells placed at least 40 pixels from the left edge;
+	// it is not typed into the cell.
 	if(Left>=40 && e.KeyChar==0x20)
 	{
+	e.Handled=true;
 	tupdate();
 	parent.SelectNextControl(this,true,false,false,false);
 	}

@@ -38,7 +38,11 @@ namespace ElreMex
 	KeyPress += new KeyPressEventHandler(txb_on_keydwn);
 	KeyUp += new KeyEventHandler(txb_on_keyup);
 	GotFocus += new EventHandler(on_foc);
+	LostFocus += new EventHandler(off_foc);	
 	TextChanged += new EventHandler(on_ch);	
+	MouseDown+=new MouseEventHandler(OnMouseDown);
+	MouseUp+=new MouseEventHandler(OnMouseUp);
+	MouseMove +=new MouseEventHandler(OnMouseMove);
 	BorderStyle=BorderStyle.None;
 	AcceptsTab=false;
 
@@ -76,6 +80,8 @@ namespace ElreMex
 		
 		BorderStyle=BorderStyle.None;
 		AcceptsTab=false;
+
+		CharacterCasing=CharacterCasing.Upper;
 	}	
 
 
@@ -236,9 +242,10 @@ return rst;
 
 
 	// Space commits and advances, but only for cells placed at least 40 pixels from the panel's
-	// left edge.
+	// left edge; it is not typed into the cell.
 	if(Left>=40 && e.KeyChar==0x20)
 	{
+	e.Handled=true;
 	tupdate();
 	parent.SelectNextControl(this,true,false,false,false);
 	}

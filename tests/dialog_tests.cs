@@ -154,16 +154,33 @@ namespace ElreMex.Tests
 		}
 
 		[Fact]
-		public void gpa_table_cell_writes_its_slot_and_turns_a_value_over_4_to_0()
+		public void gpa_and_letter_table_cells_write_their_slots_and_fall_back_when_left_empty()
 		{
 			gui.mainwindow();
 			totaledit d = new totaledit(5);
 			d.Show();
-			gpa(d, 79).Text = "3.5";
+			gpacell g = gpa(d, 79);
+			g.Text = "3.5";
 			Assert.Equal(3.5, gui.book.gpaset[79]);
-			gpa(d, 79).Text = "5";
-			Assert.Equal("0.0", gpa(d, 79).Text);
+			// A space moves on without being typed into the cell.
+			gui.type(g, ' ');
+			Assert.Equal("3.5", g.Text);
+			Assert.Equal(3.5, gui.book.gpaset[79]);
+			g.Text = "5";
+			Assert.Equal("0.0", g.Text);
 			Assert.Equal(0, gui.book.gpaset[79]);
+			g.Text = "2";
+			g.Text = "";
+			gui.leave(g);
+			Assert.Equal("0", g.Text);
+			Assert.Equal(0, gui.book.gpaset[79]);
+			lettcell l = letter(d, 79);
+			l.Text = "B+";
+			gui.type(l, ' ');
+			Assert.Equal("B+", gui.book.charset[79]);
+			l.Text = "";
+			gui.leave(l);
+			Assert.Equal("F", gui.book.charset[79]);
 			d.Close();
 		}
 	}
