@@ -314,6 +314,7 @@ namespace ElreMex
 				}
 				mygradebookmain.mainform.Controls.Remove(mygradebookmain.gbook.lbl_num[mygradebookmain.gbook.nstu]);
 			}
+			mygradebookmain.mainform.AutoScroll = true;
 			mygradebookmain.gbook.nocalc = false;
 			mygradebookmain.gbook.calculate();
 
@@ -566,9 +567,9 @@ namespace ElreMex
 								break;
 						}
 						
-						// The kept space is part of the key. Example: "Ann Lee" gives " Lee", and
-						// a one-word name gives the whole name.
-						a = a.Substring(k,a.Length - k);
+						// The space before the last word is trimmed off the key. Example: "Ann Lee"
+						// gives "Lee", and a one-word name gives the whole name.
+						a = a.Substring(k,a.Length - k).Trim();
 					}
 
 					if (b != "") 
@@ -579,7 +580,7 @@ namespace ElreMex
 								break;
 						}
 					
-						b = b.Substring(k,b.Length - k);
+						b = b.Substring(k,b.Length - k).Trim();
 					}
 					
 

@@ -42,6 +42,7 @@ namespace ElreMex.Tests
 			gui.click(d, "DEL");
 			Assert.Equal(new[] { "Bo Adams", "Al Green", "" }, names());
 			Assert.Equal(new double[] { 3, 2, 0 }, scores());
+			Assert.True(f.AutoScroll);
 			gui.click(d, "REMOVE");
 			Assert.Equal(new[] { "Bo Adams", "Al Green" }, names());
 			Assert.False(f.Controls.Contains(gui.cell(2, 0, 2)));
