@@ -285,6 +285,7 @@ namespace ElreMex
 			// The slot is emptied, since set_controls looks at the fourth slot to place the next
 			// section.
 			sec.subsections[sec.nsubsec - 1].rem_controls();
+			sec.subsections[sec.nsubsec - 1].destroy();
 			sec.subsections[sec.nsubsec - 1] = null;
 			sec.nsubsec--;
 			mygradebookmain.mainform.showbook();

@@ -165,6 +165,12 @@ public class datacell : TextBox,ISerializable {
 			this.BorderStyle = BorderStyle.FixedSingle;
 			this.AcceptsTab = false;
 		}
+		// The Graphics made in the constructor is released with the cell.
+		protected override void Dispose(bool disposing) {
+			if(disposing)
+				this.Grid.Dispose();
+			base.Dispose(disposing);
+		}
 	// Declare the functions that will be in this class
 
 	// changed function, called when changes are made. Sets the

@@ -29,6 +29,15 @@ namespace ElreMex
 			Grid = mygradebookmain.mainform.CreateGraphics();
 			index=i;
 		}
+		// The Graphics made in the constructor is released with the label.
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				Grid.Dispose();
+			}
+			base.Dispose(disposing);
+		}
 		public void OnMouseDown(System.Object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			selected=true;

@@ -68,7 +68,7 @@ namespace ElreMex
 		}
 		public void destroy()
 		{
-
+			Grid.Dispose();
 		}
 		// ISerialize stuff
 		public virtual void GetObjectData(SerializationInfo si, StreamingContext sc)
