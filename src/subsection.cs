@@ -129,8 +129,9 @@ namespace ElreMex
 			{
 			this.mdown = true;
 			
-			// e.X and e.Y are relative to the label, so its Left and Top are added. Mouse events
-			// on lbl_sub still use lbl_pval's offset.
+			// e.X and e.Y are relative to the label that was pressed; they are moved to lbl_pval's
+			// frame, so that lbl_pval's Left and Top added to them give form coordinates.
+			e = new MouseEventArgs(e.Button, e.Clicks, e.X+((Control)sender).Left-lbl_pval.Left, e.Y+((Control)sender).Top-lbl_pval.Top, e.Delta);
 			mx = lbl_pval.Left+e.X;
 			my = lbl_pval.Top+e.Y;
 			
@@ -163,6 +164,8 @@ namespace ElreMex
 		public void OnMouseMove(object sender, MouseEventArgs e)
 		{	
 			bool bscroll = false;
+			// In lbl_pval's frame, as in OnMouseDown.
+			e = new MouseEventArgs(e.Button, e.Clicks, e.X+((Control)sender).Left-lbl_pval.Left, e.Y+((Control)sender).Top-lbl_pval.Top, e.Delta);
 			if(this.mdown)
 			{ 
 							
