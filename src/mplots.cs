@@ -489,6 +489,9 @@ namespace ElreMex
 			string copyCommand = String.Empty;
 			axMSChart2.EditCopy();
 			IDataObject data = Clipboard.GetDataObject();
+			// The picture of the last print is released before it is replaced.
+			if (this.pictureBox1.Image != null)
+				this.pictureBox1.Image.Dispose();
 			this.pictureBox1.Image = (Image)data.GetData(DataFormats.Bitmap, true);
 			
 			Clipboard.SetDataObject(copyCommand);
@@ -500,11 +503,12 @@ namespace ElreMex
 		
 			int xpos;
 			int xcent = (int)print_document.PrinterSettings.DefaultPageSettings.PaperSize.Width;
-			int ximgsize =this.axMSChart2.Width;
-			// Centres the image using the paper width and the on-screen chart width, then shifts
-			// it 50 units left. For a width of 850 and a chart 792 wide this gives 29-50, which is
-			// -21.
-			xpos=(xcent - ximgsize)/2 - 50;
+			// The page is measured in hundredths of an inch, so the image's width is taken in them
+			// too, as DrawImage prints it at its own resolution.
+			int ximgsize =(int)(this.pictureBox1.Image.Width*100/this.pictureBox1.Image.HorizontalResolution);
+			// Centres the image on the paper. For a width of 850 and a chart 792 pixels wide at
+			// 96 dpi (825) this gives 12.
+			xpos=(xcent - ximgsize)/2;
 		
 			ev.Graphics.DrawImage (this.pictureBox1.Image,xpos,topMargin);
 			
