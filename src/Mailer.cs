@@ -47,12 +47,14 @@ namespace ElreMex
 			{
 				if (!AuthLogin(AUTH_Name,AUTH_Password))
 				{
+					Disconnect();
 					return false;
 				}
 			}
 			//Send the message
 			if (!SendMessage(from,to,subject,message, format))
 			{
+				Disconnect();
 				return false;
 			}
 		
@@ -89,6 +91,7 @@ namespace ElreMex
 				{
 					_err = e;
 					errors += _err.Source + " " + _err.Message + "\r\n";
+					Smtp.DisConnect();
 					return false;
 				}
 			}
@@ -156,6 +159,14 @@ namespace ElreMex
 		}
 
 		//*****
+		private string StuffDots(string value)
+		{
+			// A line that starts with "." gets one more, which the server takes off again, so
+			// that no line of the text can end DATA.
+			return (value.StartsWith(".") ? "." : "") + value.Replace("\n.","\n..");
+		}
+
+		//*****
 		private bool SendMessage(string from,string to,string subject,string message,MailFormat format)
 		{
 			from = StripLineBreaks(from);
@@ -177,16 +188,17 @@ namespace ElreMex
 				Smtp.SendData("Subject: " + subject + "\r\n");
 				if (format == MailFormat.Html)
 				{
-					Smtp.SendData("Content-Type: text/html; charset=\"ISO-8859-1\" \r\n");
+					// The data writer sends UTF-8.
+					Smtp.SendData("Content-Type: text/html; charset=\"UTF-8\" \r\n");
 				}
 				Smtp.SendData("\r\n");
 				if (format == MailFormat.Html)
 				{
-					Smtp.SendData(HTMLEncode(message) + "\r\n");
+					Smtp.SendData(StuffDots(HTMLEncode(message)) + "\r\n");
 				}
 				else 
 				{
-					Smtp.SendData(message + "\r\n");
+					Smtp.SendData(StuffDots(message) + "\r\n");
 				}
 				// A lone "." line ends DATA, and the server must answer 250 for the send to count.
 				SendCommand(".","250");

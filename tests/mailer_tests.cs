@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using ElreMex;
@@ -41,15 +43,19 @@ namespace ElreMex.Tests
 					catch (SocketException) { Thread.Sleep(100); }
 				}
 				Mailer m = new Mailer();
-				Task<bool> send = Task.Run(() => m.SendMail("ann@school.test", "bo@home.test", "Grades", "Señor Núñez: 80",
+				// Lines that start with a dot, or are one, are text too.
+				Task<bool> send = Task.Run(() => m.SendMail("ann@school.test", "bo@home.test", "Grades", "Señor Núñez: 80\r\n.5 more\r\n.\r\nZoë: 90",
 					Mailer.MailFormat.Html, "", "", "127.0.0.1", port));
 				Assert.Same(send, await Task.WhenAny(send, Task.Delay(20000)));
 				Assert.True(await send, m.errors);
-				string mail = File.ReadAllText(Directory.GetFiles(Path.Combine(dir, "new")).Single());
+				byte[] raw = File.ReadAllBytes(Directory.GetFiles(Path.Combine(dir, "new")).Single());
+				// Read in the character set that the message names.
+				string charset = Regex.Match(Encoding.ASCII.GetString(raw), "charset=\"([^\"]+)\"").Groups[1].Value;
+				string mail = Encoding.GetEncoding(charset).GetString(raw).Replace("\r", "");
 				Assert.Contains("From: ann@school.test", mail);
 				Assert.Contains("To: bo@home.test", mail);
 				Assert.Contains("Subject: Grades", mail);
-				Assert.Contains("Se&ntilde;or N&uacute;&ntilde;ez: 80", mail);
+				Assert.Contains("Se&ntilde;or N&uacute;&ntilde;ez: 80\n.5 more\n.\nZoë: 90", mail);
 			}
 			finally
 			{
