@@ -129,11 +129,10 @@ namespace ElreMex
 			{
 			this.mdown = true;
 			
-			// e.X and e.Y are relative to the label that was pressed; they are moved to lbl_pval's
-			// frame, so that lbl_pval's Left and Top added to them give form coordinates.
-			e = new MouseEventArgs(e.Button, e.Clicks, e.X+((Control)sender).Left-lbl_pval.Left, e.Y+((Control)sender).Top-lbl_pval.Top, e.Delta);
-			mx = lbl_pval.Left+e.X;
-			my = lbl_pval.Top+e.Y;
+			// e.X and e.Y are relative to the label that was pressed, so its Left and Top are
+			// added.
+			mx = ((Control)sender).Left+e.X;
+			my = ((Control)sender).Top+e.Y;
 			
 			for(int is_=0;is_<mygradebookmain.gbook.nstu;is_++)
 			{
@@ -164,7 +163,8 @@ namespace ElreMex
 		public void OnMouseMove(object sender, MouseEventArgs e)
 		{	
 			bool bscroll = false;
-			// In lbl_pval's frame, as in OnMouseDown.
+			// The tests below add lbl_pval's Left and Top to e, so the events of lbl_sub are first
+			// moved into lbl_pval's frame.
 			e = new MouseEventArgs(e.Button, e.Clicks, e.X+((Control)sender).Left-lbl_pval.Left, e.Y+((Control)sender).Top-lbl_pval.Top, e.Delta);
 			if(this.mdown)
 			{ 
