@@ -115,7 +115,7 @@ namespace ElreMex.Tests
 			d.Close();
 		}
 
-		static gpacell gpa(Form d, int i)
+		internal static gpacell gpa(Form d, int i)
 		{
 			return gui.ctl<Panel>(d, "panel1").Controls.OfType<gpacell>().Single(c => c.index == i);
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using ElreMex;
@@ -97,7 +96,7 @@ namespace ElreMex.Tests
 				Assert.Equal(1.5, gui.cell(2, 0, 0).dval);
 				totaledit d = new totaledit(5);
 				d.Show();
-				gui.ctl<Panel>(d, "panel1").Controls.OfType<gpacell>().Single(g => g.index == 79).Text = "3.5";
+				dialog_tests.gpa(d, 79).Text = "3.5";
 				Assert.Equal(3.5, gui.book.gpaset[79]);
 				d.Close();
 			}
