@@ -229,22 +229,21 @@ public class datacell : TextBox,ISerializable {
 	/// must reject "" themselves.
 	/// </summary>
 	public bool isnum(string look) {
-    		bool foo = true;
+    		bool isnumber = true;
     		int m, decit = 0;
 		
 		for(m=0;m<look.Length;m++) {
         		if(look[m] != '0' && look[m] != '1' && look[m] != '2' && look[m] != '3'
-           			&& look[m] != '4' && look[m] != '4' && look[m] != '5' && look[m] != '6'
+           			&& look[m] != '4' && look[m] != '5' && look[m] != '6'
            				&& look[m] != '7' && look[m] != '8' && look[m] != '9' && look[m] != '.' ) {
-			         foo = false;
+			         isnumber = false;
 		}
 
        		if( look[m] == '.') { decit = decit + 1; }
     		}
 		if(decit > 1)
-			foo = false;
-		if(foo) return true;
-		return false;
+			isnumber = false;
+		return isnumber;
 	}
 
 	/// <summary>
@@ -253,16 +252,15 @@ public class datacell : TextBox,ISerializable {
 	/// </summary>
 	public bool isvalid(string look) {
     		int m;
-    		bool foo = true;
-    		bool boo = false;
+    		bool hasdot = false;
 		if(look.Length > 3)
 		{
 			for(m=0;m<look.Length;m++)
-				if(look[m] == '.') boo = true;
-			return boo;
+				if(look[m] == '.') hasdot = true;
+			return hasdot;
 		}
 
-		return foo;
+		return true;
 	}
 	/// <summary>
 	/// Focusing a cell clears the selection highlight on every score cell of every student before

@@ -102,7 +102,6 @@ namespace ElreMex {
 			look[i]!='2' &&
 			look[i]!='3' &&
 			look[i]!='4' &&
-			look[i]!='4' &&
 			look[i]!='5' &&
 			look[i]!='6' &&
 			look[i]!='7' &&
@@ -122,9 +121,7 @@ namespace ElreMex {
 		
 	}
     if(dotc>1)bret=false;
-	if(bret)return true;
-
-	return false;
+	return bret;
 	}
 
 	/// <summary>
@@ -134,7 +131,6 @@ namespace ElreMex {
 	public bool isvalid(string look)
 	{
 
-	bool bret = true;
     bool bpoint = false;
     
 	
@@ -152,7 +148,7 @@ namespace ElreMex {
 	}
 
 
-    return bret;
+    return true;
    
 
 	}

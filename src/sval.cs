@@ -45,7 +45,7 @@ namespace ElreMex
 			for(int is_=0;is_<look.Length;is_++)
 			{
 				c=look[is_];
-				if(c!='0' && c!='1' && c!='2' && c!='3' && c!='4' && c!='4' && c!='5' && 
+				if(c!='0' && c!='1' && c!='2' && c!='3' && c!='4' && c!='5' && 
 				   c !='6' && c!='7' && c!='8' && c!='9' && c!='.')
 					ret = false;
 				if(c=='.')
@@ -53,17 +53,13 @@ namespace ElreMex
 			}
 			if(psum>1)
 				ret = false;
-			if(ret == true)
-				return true;
-			else
-				return false;
+			return ret;
 		}
 		/// <summary>
 		/// A string of four or more characters is accepted only if it contains a '.'.
 		/// </summary>
 		public bool isvalid(string look)
 		{
-			bool ret = true;
 			bool cont = false;
 			if(look.Length>3)
 			{
@@ -75,7 +71,7 @@ namespace ElreMex
 				return cont;
 			}
 			else
-				return ret;
+				return true;
 		}
 
 		public void on_foc(object sender, EventArgs e)
