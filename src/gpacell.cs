@@ -230,7 +230,6 @@ namespace ElreMex {
 	public void txb_on_keydwn(Object sender,KeyPressEventArgs e)
     {
 
-	char key=e.KeyChar;
 	if(e.KeyChar=='\r')
 	{
 	Multiline=true;
@@ -239,7 +238,7 @@ namespace ElreMex {
 
 	// Space commits and advances only for cells placed at least 40 pixels from the left edge;
 	// it is not typed into the cell.
-	if(Left>=40 && e.KeyChar==0x20)
+	if(Left>=40 && e.KeyChar==' ')
 	{
 	e.Handled=true;
 	tupdate();
@@ -259,27 +258,23 @@ namespace ElreMex {
 	
 
 	
-	int ch=e.KeyValue;
-
-	//37 --left
-	//38 --up
-	//39 --right
-	//40 --down
+	Keys ch=e.KeyCode;
 
 
-	if(ch==38)
+
+	if(ch==Keys.Up)
 	{
 	parent.SelectNextControl(this,false,true,true,true);
 	}
-	if(ch==40)
+	if(ch==Keys.Down)
 	{
 	parent.SelectNextControl(this,true,true,true,true);
 	}
-	if(ch==37)
+	if(ch==Keys.Left)
 	{
 	parent.SelectNextControl(this,false,true,true,true);
 	}
-	if(ch==39)
+	if(ch==Keys.Right)
 	{
 	parent.SelectNextControl(this,true,true,true,true);
 	}

@@ -238,12 +238,11 @@ return rst;
 	AcceptsReturn=true;
 	}
 
-	char key=e.KeyChar;
 
 
 	// Space commits and advances, but only for cells placed at least 40 pixels from the panel's
 	// left edge; it is not typed into the cell.
-	if(Left>=40 && e.KeyChar==0x20)
+	if(Left>=40 && e.KeyChar==' ')
 	{
 	e.Handled=true;
 	tupdate();
@@ -263,27 +262,23 @@ return rst;
 	
 
 	
-	int ch=e.KeyValue;
-
-	//37 --left
-	//38 --up
-	//39 --right
-	//40 --down
+	Keys ch=e.KeyCode;
 
 
-	if(ch==38)
+
+	if(ch==Keys.Up)
 	{
 	parent.SelectNextControl(this,false,true,true,true);
 	}
-	if(ch==40)
+	if(ch==Keys.Down)
 	{
 	parent.SelectNextControl(this,true,true,true,true);
 	}
-	if(ch==37)
+	if(ch==Keys.Left)
 	{
 	parent.SelectNextControl(this,false,true,true,true);
 	}
-	if(ch==39)
+	if(ch==Keys.Right)
 	{
 	parent.SelectNextControl(this,true,true,true,true);
 	}

@@ -76,17 +76,17 @@ namespace ElreMex
 		{
 			// Enter switches the box to multiline and then back within the same key press, before
 			// tupdate runs.
-			if (e.KeyChar==(char)13)
+			if (e.KeyChar=='\r')
 			{
 				Multiline=true;
 				this.AcceptsReturn=true;
 			}
 			// A space calls tupdate only for boxes placed at least 40 pixels from the left edge.
-			if (Left >= 40 && e.KeyChar == (char)32)
+			if (Left >= 40 && e.KeyChar == ' ')
 			{
 				tupdate();
 			}
-			if (e.KeyChar == (char)13)
+			if (e.KeyChar == '\r')
 			{
 				Multiline=false;
 				this.AcceptsReturn=false;
