@@ -42,7 +42,7 @@ namespace ElreMex
 			{
 				return false;
 			}
-			//Athentication login mode if needed
+			//Authentication login mode if needed
 			if ((AUTH_Name.Length + AUTH_Password.Length)!=0)
 			{
 				if (!AuthLogin(AUTH_Name,AUTH_Password))
@@ -214,9 +214,9 @@ namespace ElreMex
 		}
 
 		//*****
-		private void SendCommand(string commmand,string OK_Response)
+		private void SendCommand(string command,string OK_Response)
 		{
-			if (!Smtp.SendCommand(commmand)) 
+			if (!Smtp.SendCommand(command)) 
 			{
 				throw Smtp.Err;
 			}
@@ -319,8 +319,7 @@ namespace ElreMex
 		{
 			try
 			{
-				String sRecDataStatus="empty";
-				sRecDataStatus = null;
+				String sRecDataStatus = null;
 				int cnt=0;
 				do
 				{
