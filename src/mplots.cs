@@ -60,11 +60,11 @@ namespace ElreMex
 		
 			// Zeroing the counts and refreshing clears the previous layout before the chart is
 			// rebuilt with new dimensions.
-			axMSChart2.RowCount = (short)0;
-			axMSChart2.ColumnCount = (short)0;
+			axMSChart2.RowCount = 0;
+			axMSChart2.ColumnCount = 0;
 			axMSChart2.RandomFill = false;
-			axMSChart2.ColumnLabelCount = (short)0;
-			axMSChart2.RowLabelCount = (short)0;
+			axMSChart2.ColumnLabelCount = 0;
+			axMSChart2.RowLabelCount = 0;
 			axMSChart2.Refresh();
 			// Counts are cast to short, so rr and cc above short.MaxValue-1 would overflow. The
 			// chart uses 1-based Row and Column indexes, so the loops below run from 1 to the
@@ -79,7 +79,7 @@ namespace ElreMex
 			int cnt;
 			for (c=1; c<=cc; c++)
 			{
-				// slect row
+				// select row
 				axMSChart2.Row = (short)c;
 			
 				for (s=1; s<=rr; s++)
@@ -93,7 +93,6 @@ namespace ElreMex
 				}
 			}
 			int sel=0;
-			int xi=0;
 			cnt=1;
 			// scc is advanced while labelling and must be restored before returning, or the next
 			// redraw would start labelling from the wrong item.
@@ -118,7 +117,6 @@ namespace ElreMex
 						sel++;
 					}
 				}
-				xi++;
 			}
 			axMSChart2.Refresh();
 			scc=save_scc;
@@ -131,11 +129,11 @@ namespace ElreMex
 		void Plotvsstu()
 		{
 			// plot score versus student
-			axMSChart2.RowCount = (short)0;
-			axMSChart2.ColumnCount = (short)0;
+			axMSChart2.RowCount = 0;
+			axMSChart2.ColumnCount = 0;
 			axMSChart2.RandomFill = false;
-			axMSChart2.ColumnLabelCount = (short)0;
-			axMSChart2.RowLabelCount = (short)0;
+			axMSChart2.ColumnLabelCount = 0;
+			axMSChart2.RowLabelCount = 0;
 			axMSChart2.Refresh();
 			axMSChart2.RowCount = (short)(rr+1);
 			axMSChart2.ColumnCount = (short)(cc+1);
@@ -146,7 +144,7 @@ namespace ElreMex
 			int sno;
 			for (r=1; r<=rr; r++)
 			{
-				// slect row
+				// select row
 				sno=srr+r;
 				axMSChart2.Row = (short)r;
 				axMSChart2.RowLabel = "S" + sno.ToString();
@@ -157,7 +155,6 @@ namespace ElreMex
 				}
 			}
 			int sel=0;
-			int xi=0;
 			int cnt=1;
 			int save_scc=scc;
 			for (int j=0; j<mygradebookmain.gbook.nstu; j++)
@@ -178,7 +175,6 @@ namespace ElreMex
 						sel++;
 					}
 				}
-				xi++;
 			}
 			// Restores scc, which the labelling loop advanced.
 			scc=save_scc;
@@ -227,13 +223,13 @@ namespace ElreMex
 		
 			// A 1 by 1 empty grid is set first so the chart does not show data from its saved
 			// state when pn selects no plot.
-			axMSChart2.RowCount = (short)1;
-			axMSChart2.ColumnCount = (short)1;
+			axMSChart2.RowCount = 1;
+			axMSChart2.ColumnCount = 1;
 			axMSChart2.RandomFill = false;
-			axMSChart2.ColumnLabelCount = (short)1;
-			axMSChart2.RowLabelCount = (short)1;
-			axMSChart2.Row = (short)1;
-			axMSChart2.Column = (short)1;
+			axMSChart2.ColumnLabelCount = 1;
+			axMSChart2.RowLabelCount = 1;
+			axMSChart2.Row = 1;
+			axMSChart2.Column = 1;
 			axMSChart2.ColumnLabel = "";
 			axMSChart2.RowLabel = "";
 			axMSChart2.Refresh();
@@ -502,7 +498,7 @@ namespace ElreMex
 			int topMargin = print_document.PrinterSettings.DefaultPageSettings.Margins.Top;
 		
 			int xpos;
-			int xcent = (int)print_document.PrinterSettings.DefaultPageSettings.PaperSize.Width;
+			int xcent = print_document.PrinterSettings.DefaultPageSettings.PaperSize.Width;
 			// The page is measured in hundredths of an inch, so the image's width is taken in them
 			// too, as DrawImage prints it at its own resolution.
 			int ximgsize =(int)(this.pictureBox1.Image.Width*100/this.pictureBox1.Image.HorizontalResolution);
