@@ -74,7 +74,6 @@ namespace ElreMex
             {
                 Form f = new editstu(index);
                 f.ShowDialog();
-                DialogResult dr = f.DialogResult;
                 f.Dispose();
                 return;
             }
@@ -82,28 +81,27 @@ namespace ElreMex
             {
                 Form f = new totaledit(index);
                 f.ShowDialog();
-                DialogResult dr = f.DialogResult;
                 f.Dispose();
                 return;
             }
 
-            Form fff = new addedit(index);
-            fff.ShowDialog();
-            if (fff.DialogResult == DialogResult.OK)
+            addedit dlg = new addedit(index);
+            dlg.ShowDialog();
+            if (dlg.DialogResult == DialogResult.OK)
             {
-                if (((addedit)fff).ischange)
+                if (dlg.ischange)
                 {
                     mygradebookmain.mainform.haschanged = true;
                 }
-                this.percent = ((addedit)fff).trackBar1.Value;
-                if (((addedit)fff).needtoredraw)
+                this.percent = dlg.trackBar1.Value;
+                if (dlg.needtoredraw)
                 {
                     mygradebookmain.gbook.calculate();
                     mygradebookmain.gbook.set_controls(30);
                     mygradebookmain.gbook.calculate();
                 }
             }
-            fff.Dispose();
+            dlg.Dispose();
         }
 
         public void addsubfunc(string pname, int ppoints, int pindex, bool pistotal)
@@ -129,14 +127,12 @@ namespace ElreMex
         public void set_controls(int srow, int scol)
         {
             this.row = srow;
-            int variance = 0;
             int xtext = 0;
-            variance = scol;
             this.lbl_sec.Height = 15;
             this.lbl_sec.Width = 120;
             this.btn_sec.Height = 17;
             this.btn_sec.Width = 102;
-            this.btn_sec.Location = new Point(srow, variance + 11);
+            this.btn_sec.Location = new Point(srow, scol + 11);
             this.btn_sec.TabStop = false;
             this.btn_sec.FlatStyle = FlatStyle.Popup;
             this.btn_sec.BackColor = Color.LightSteelBlue;
