@@ -87,7 +87,6 @@ public class gradebook:ISerializable
 	       for(int i=0;i<100;i++)
             {
             gpaset[i]=0;
-	        gpaset[i]=0;
 	        charset[i]="F";
             }	 
 	        
@@ -135,7 +134,6 @@ public class gradebook:ISerializable
         if(nstu!=0){
         for(int i=0;i<300;i++)
                     {
-                        int j=i+1;
 			            lbl_num[i]= new numlbl(i);
 			
 			            lbl_num[i].Width=25;
@@ -144,7 +142,7 @@ public class gradebook:ISerializable
                         
           
                        
-                        lbl_num[i].Text=(j).ToString()+".";
+                        lbl_num[i].Text=(i+1).ToString()+".";
                         lbl_num[i].Location= new Point(ldistx,ldisty=ldisty+20);
                     }         
                     }
@@ -213,7 +211,6 @@ public class gradebook:ISerializable
             if(nstu!=0){
             for(int i=0;i<300;i++)
                         {
-                           int j=i+1;
 			               lbl_num[i]= new numlbl(i);
 			
 			               lbl_num[i].Width=25;
@@ -223,7 +220,7 @@ public class gradebook:ISerializable
           
                        
 
-                           lbl_num[i].Text=(j).ToString()+".";
+                           lbl_num[i].Text=(i+1).ToString()+".";
                            lbl_num[i].Location= new Point(ldistx,ldisty=ldisty+20);
                        }  
             }
@@ -263,8 +260,6 @@ public class gradebook:ISerializable
            	// The text is cut to three characters, e.g. 2.857 becomes "2.8": truncation, not
            	// rounding.
            	if(sth.Length>3)sth=sth.Remove(3,sth.Length-3);		                
-			sevalue = double.Parse(sth);	                	                
-	        
 	        gpaset[i]=double.Parse(sth);
 	        }
 	       }
