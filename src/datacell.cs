@@ -447,23 +447,23 @@ public class datacell : TextBox,ISerializable {
 	/// deselects the rest.
 	/// </summary>
 	public void OnMouseMove(Object sender,System.Windows.Forms.MouseEventArgs e) {
-			// foo allows at most one scroll step per move event, even though many cells match.
-			bool foo = false;
+			// bscroll allows at most one scroll step per move event, even though many cells match.
+			bool bscroll = false;
 		if(this.mdown) {
-			int i,o=0,ooo;	
+			int i,ns=0,nss;	
 			
 			int left,right,up,down,step,prev;
 			
 			// In the down-right quadrant a cell is inside if it overlaps horizontally and its top
 			// lies between the anchor row (15 px slack) and the pointer.
 			if(e.X+this.Left > this.mx && e.Y+this.Top > this.my) {
-			foo = true;
+			bscroll = true;
 				for(i=0;i<mygradebookmain.gbook.nstu;i++) {
-					for(o=0;o<mygradebookmain.gbook.nsections;o++) {
-						for(ooo=0;ooo<mygradebookmain.gbook.sections[o].nsubsec;ooo++) {
-							left = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Left;
-							up = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Top;
-							right = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Right;
+					for(ns=0;ns<mygradebookmain.gbook.nsections;ns++) {
+						for(nss=0;nss<mygradebookmain.gbook.sections[ns].nsubsec;nss++) {
+							left = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Left;
+							up = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Top;
+							right = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Right;
 			
 			
 							if(right > this.mx && left < this.Left +e.X &&
@@ -475,7 +475,7 @@ public class datacell : TextBox,ISerializable {
 			this.scroll = true;
 					// A cell that is already selected cancels the scroll, so scrolling happens
 					// only when the selection grows.
-					if(mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].selected)
+					if(mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].selected)
 							this.scroll = false; // do not want ie 1000 uses of this
 				if(this.scroll) {
 					// step is how far the pointer is past the edge zone. The scroll moves by four
@@ -488,7 +488,7 @@ public class datacell : TextBox,ISerializable {
 						this.scrollpos.X = this.scrollpos.X * -1;
 					prev=0;
 					if(e.Y + this.Top > mygradebookmain.mainform.Height-100) {
-						if(foo) {
+						if(bscroll) {
 							prev = this.scrollpos.Y;
 							this.scrollpos.Y += step*4;
 							mygradebookmain.mainform.AutoScrollPosition = this.scrollpos;
@@ -496,27 +496,27 @@ public class datacell : TextBox,ISerializable {
 							// less than requested at the scroll limit, so it stays on the same
 							// cell.
 							this.my -= mygradebookmain.mainform.AutoScrollPosition.Y * -1 - prev;
-							foo = false;
+							bscroll = false;
 						}
 					}
 					
 		
 					step = e.X + this.Left - (mygradebookmain.mainform.Width-100);		
 					if(e.X + this.Left > mygradebookmain.mainform.Width-100) {
-						if(foo) {
+						if(bscroll) {
 							prev = this.scrollpos.X;
 							this.scrollpos.X += step*4;
 							mygradebookmain.mainform.AutoScrollPosition = this.scrollpos;
 							this.mx -= mygradebookmain.mainform.AutoScrollPosition.X * -1 - prev;
-							foo = false;
+							bscroll = false;
 						}
 					}
 					this.scroll = false;
 				}
-								mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].tselect();
+								mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].tselect();
 							}
 							else {
-	 							mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].uselect();
+	 							mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].uselect();
 							}
 						}
 					}
@@ -525,13 +525,13 @@ public class datacell : TextBox,ISerializable {
 			}
 			
 			if(e.X+this.Left < this.mx && e.Y+this.Top > this.my) {
-			foo = true;
+			bscroll = true;
 				for(i=0;i<mygradebookmain.gbook.nstu;i++) {
-					for(o=0;o<mygradebookmain.gbook.nsections;o++) {
-						for(ooo=0;ooo<mygradebookmain.gbook.sections[o].nsubsec;ooo++) {
-							left = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Left;
-							up = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Top;
-							right = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Right;
+					for(ns=0;ns<mygradebookmain.gbook.nsections;ns++) {
+						for(nss=0;nss<mygradebookmain.gbook.sections[ns].nsubsec;nss++) {
+							left = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Left;
+							up = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Top;
+							right = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Right;
 			
 			
 							// Moving left, a cell counts if its left edge is before the anchor and
@@ -541,7 +541,7 @@ public class datacell : TextBox,ISerializable {
 							{
 		if(this.Top+e.Y > mygradebookmain.mainform.Height-100 || this.Left+e.X < 50 )
 			this.scroll = true;
-					if(mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].selected)
+					if(mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].selected)
 						this.scroll = false; // do not want ie 1000 uses of this
 				if(this.scroll) {
 					this.scrollpos = mygradebookmain.mainform.AutoScrollPosition; // get it
@@ -553,12 +553,12 @@ public class datacell : TextBox,ISerializable {
 					prev=0;
 					step = e.Y + this.Top - (mygradebookmain.mainform.Height-100);
 					if(e.Y + this.Top > mygradebookmain.mainform.Height-100) {
-						if(foo) {
+						if(bscroll) {
 							prev = this.scrollpos.Y;
 							this.scrollpos.Y += step*4;
 							mygradebookmain.mainform.AutoScrollPosition = this.scrollpos;
 							this.my -= mygradebookmain.mainform.AutoScrollPosition.Y * -1 - prev;
-							foo = false;
+							bscroll = false;
 						}
 					}
 					
@@ -571,20 +571,20 @@ public class datacell : TextBox,ISerializable {
 						scrollpos.Y = scrollpos.Y * -1;
 					// Within 50 px of the left edge, the view scrolls left by a fixed 50 px.
 					if(e.X + this.Left < 50) {
-						if(foo){
+						if(bscroll){
 							prev = this.scrollpos.X;
 							this.scrollpos.X -= 50;
 							mygradebookmain.mainform.AutoScrollPosition = this.scrollpos;
 							this.mx -= mygradebookmain.mainform.AutoScrollPosition.X * -1 - prev;
-							foo = false;
+							bscroll = false;
 						}
 					}
 					this.scroll = false;
 				}
-								mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].tselect();
+								mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].tselect();
 							}
 							else {
-	 							mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].uselect();
+	 							mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].uselect();
 							}
 						}
 					}
@@ -593,14 +593,14 @@ public class datacell : TextBox,ISerializable {
 			}
 			
 			if(e.Y+this.Top < this.my && e.X + this.Left < this.mx) {
-			foo = true;
+			bscroll = true;
 				for(i=0;i<mygradebookmain.gbook.nstu;i++) {
-					for(o=0;o<mygradebookmain.gbook.nsections;o++) {
-						for(ooo=0;ooo<mygradebookmain.gbook.sections[o].nsubsec;ooo++) {
-							left = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Left;
-							up = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Top;
-							right = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Right;
-							down = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Bottom;	
+					for(ns=0;ns<mygradebookmain.gbook.nsections;ns++) {
+						for(nss=0;nss<mygradebookmain.gbook.sections[ns].nsubsec;nss++) {
+							left = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Left;
+							up = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Top;
+							right = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Right;
+							down = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Bottom;	
 			
 			
 							// Moving upward, cells are tested by their bottom against the anchor
@@ -610,7 +610,7 @@ public class datacell : TextBox,ISerializable {
 							{
 		if(e.Y+this.Top < 50 || this.Left+e.X < 50 )
 			this.scroll = true;
-					if(mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].selected)
+					if(mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].selected)
 							this.scroll = false; // do not want ie 1000 uses of this
 				if(this.scroll) {
 					this.scrollpos = mygradebookmain.mainform.AutoScrollPosition; // get it
@@ -624,14 +624,14 @@ public class datacell : TextBox,ISerializable {
 					step = e.Y+this.Top - 50;
 					step = step * -1;
 					if(e.Y+this.Top < 50) {
-						if(foo) {
+						if(bscroll) {
 							prev = this.scrollpos.Y;
 							// Upward scroll uses twice the step, not four times as in the downward
 							// case.
 							this.scrollpos.Y -= step*2;
 							mygradebookmain.mainform.AutoScrollPosition = this.scrollpos;
 							this.my += mygradebookmain.mainform.AutoScrollPosition.Y + prev;
-							foo = false;
+							bscroll = false;
 						}
 					}
 					
@@ -643,20 +643,20 @@ public class datacell : TextBox,ISerializable {
 					if(scrollpos.Y < 0) 
 						scrollpos.Y = scrollpos.Y * -1;
 					if(e.X + this.Left < 50) {
-						if(foo){
+						if(bscroll){
 							prev = this.scrollpos.X;
 							this.scrollpos.X -= 50;
 							mygradebookmain.mainform.AutoScrollPosition = this.scrollpos;
 							this.mx += mygradebookmain.mainform.AutoScrollPosition.X + prev;
-							foo = false;
+							bscroll = false;
 						}
 					}
 					this.scroll = false;
 				}
-								mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].tselect();
+								mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].tselect();
 							}
 							else {
-	 							mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].uselect();
+	 							mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].uselect();
 							}
 						}
 					}
@@ -665,14 +665,14 @@ public class datacell : TextBox,ISerializable {
 			}
 				
 			if(e.Y+this.Top < this.my && e.X + this.Left > this.mx) {
-			foo = true;
+			bscroll = true;
 				for(i=0;i<mygradebookmain.gbook.nstu;i++) {
-					for(o=0;o<mygradebookmain.gbook.nsections;o++) {
-						for(ooo=0;ooo<mygradebookmain.gbook.sections[o].nsubsec;ooo++) {
-							left = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Left;
-							up = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Top;
-							right = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Right;
-							down = mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].Bottom;	
+					for(ns=0;ns<mygradebookmain.gbook.nsections;ns++) {
+						for(nss=0;nss<mygradebookmain.gbook.sections[ns].nsubsec;nss++) {
+							left = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Left;
+							up = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Top;
+							right = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Right;
+							down = mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].Bottom;	
 			
 			
 							if(this.mx - 25 < left && left < e.X+this.Left &&
@@ -681,7 +681,7 @@ public class datacell : TextBox,ISerializable {
 						
 		if(e.Y+this.Top < 100 || e.X + this.Left > mygradebookmain.mainform.Width-100 )
 			this.scroll = true;
-					if(mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].selected)
+					if(mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].selected)
 							this.scroll = false; // do not want ie 1000 uses of this
 				if(this.scroll) {
 					this.scrollpos = mygradebookmain.mainform.AutoScrollPosition; // get it
@@ -694,12 +694,12 @@ public class datacell : TextBox,ISerializable {
 					step = e.Y+Top - 100;
 					step = step * -1;
 					if(e.Y+this.Top < 100) {
-						if(foo) {
+						if(bscroll) {
 							prev = this.scrollpos.Y;
 							this.scrollpos.Y -= step*2;
 							mygradebookmain.mainform.AutoScrollPosition = this.scrollpos;
 							this.my += mygradebookmain.mainform.AutoScrollPosition.Y + prev;
-							foo = false;
+							bscroll = false;
 						}
 					}
 					
@@ -711,20 +711,20 @@ public class datacell : TextBox,ISerializable {
 					if(scrollpos.Y < 0) 
 						scrollpos.Y = scrollpos.Y * -1;
 					if(e.X + this.Left > mygradebookmain.mainform.Width-100) {
-						if(foo){
+						if(bscroll){
 							prev = this.scrollpos.X;
 							this.scrollpos.X += step*4;
 							mygradebookmain.mainform.AutoScrollPosition = this.scrollpos;
 							this.mx += mygradebookmain.mainform.AutoScrollPosition.X + prev;
-							foo = false;
+							bscroll = false;
 						this.scroll = false;
 						}
 					}
 				}
-								mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].tselect();
+								mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].tselect();
 							}
 							else {
-	 							mygradebookmain.gbook.sections[o].subsections[ooo].txb_svalin[i].uselect();
+	 							mygradebookmain.gbook.sections[ns].subsections[nss].txb_svalin[i].uselect();
 							}
 						}
 					}

@@ -75,14 +75,14 @@ namespace ElreMex
 		}
 		public void OnMouseMove(System.Object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			bool cor = false;
+			bool bscroll = false;
 			if (mdown==true)
 			{
 				// Drag down and right: cells inside the box from the start point to the mouse are
 				// selected, the rest cleared.
 				if (e.X+Left > mx && e.Y+Top > my)
 				{
-					cor=true;
+					bscroll=true;
 					for (int usr=0; usr<mygradebookmain.gbook.nstu; usr++)
 					{
 						for (int gsec=0; gsec<mygradebookmain.gbook.nsections; gsec++)
@@ -116,7 +116,7 @@ namespace ElreMex
 									}
 									if (scroll)
 									{
-										int tempy=e.Y+Top-(mygradebookmain.mainform.Height-100);
+										int step=e.Y+Top-(mygradebookmain.mainform.Height-100);
 										scrollpos = mygradebookmain.mainform.AutoScrollPosition;
 										if (scrollpos.Y<0)
 										{
@@ -126,39 +126,39 @@ namespace ElreMex
 										{
 											scrollpos.X=scrollpos.X*-1;
 										}
-										int tot=0;
+										int prev=0;
 										if (e.Y+Top > mygradebookmain.mainform.Height-100)
 										{
-											if (cor)
+											if (bscroll)
 											{
-												tot=scrollpos.Y;
+												prev=scrollpos.Y;
 												// Scrolls four pixels per pixel of overshoot; e.g.
 												// 10 pixels past the margin moves the view down 40.
-												scrollpos.Y += tempy*4;
+												scrollpos.Y += step*4;
 												mygradebookmain.mainform.AutoScrollPosition=scrollpos;
 												// The start point moves up by the distance really
-												// scrolled, so the box stays on the same cells. cor
+												// scrolled, so the box stays on the same cells. bscroll
 												// limits this to one scroll per axis for each mouse
 												// event.
-												my -= (mygradebookmain.mainform.AutoScrollPosition.Y*-1-tot);
-												cor=false;
-												if (tot != mygradebookmain.mainform.AutoScrollPosition.Y*-1)
+												my -= (mygradebookmain.mainform.AutoScrollPosition.Y*-1-prev);
+												bscroll=false;
+												if (prev != mygradebookmain.mainform.AutoScrollPosition.Y*-1)
 												{
 													mygradebookmain.mainform.Refresh();
 												}
 											}
 										}
-										tempy = e.X+Left-(mygradebookmain.mainform.Width-100);
+										step = e.X+Left-(mygradebookmain.mainform.Width-100);
 										if (e.X+Left > mygradebookmain.mainform.Width-100)
 										{
-											if (cor)
+											if (bscroll)
 											{
-												tot=scrollpos.X;
-												scrollpos.X += tempy*4;
+												prev=scrollpos.X;
+												scrollpos.X += step*4;
 												mygradebookmain.mainform.AutoScrollPosition=scrollpos;
-												mx -= (mygradebookmain.mainform.AutoScrollPosition.X*-1-tot);
-												cor=false;
-												if (tot != mygradebookmain.mainform.AutoScrollPosition.X*-1)
+												mx -= (mygradebookmain.mainform.AutoScrollPosition.X*-1-prev);
+												bscroll=false;
+												if (prev != mygradebookmain.mainform.AutoScrollPosition.X*-1)
 												{
 													mygradebookmain.mainform.Refresh();
 												}
@@ -215,7 +215,7 @@ namespace ElreMex
 				// form's top, or right.
 				if (e.Y+Top < my && e.X+Left > mx)
 				{
-					cor=true;
+					bscroll=true;
 					for (int use=0; use<mygradebookmain.gbook.nstu; use++)
 					{
 						for (int gsec=0; gsec<mygradebookmain.gbook.nsections; gsec++)
@@ -248,31 +248,31 @@ namespace ElreMex
 										{
 											scrollpos.X=scrollpos.X*-1;
 										}
-										int tot=0;
-										int tempy=e.Y+Top-100;
-										tempy=tempy*-1;
+										int prev=0;
+										int step=e.Y+Top-100;
+										step=step*-1;
 										if (e.Y+Top < 100)
 										{
-											if (cor)
+											if (bscroll)
 											{	
-												tot=scrollpos.Y;
+												prev=scrollpos.Y;
 												// Scrolls up two pixels per pixel of overshoot; the
 												// start point moves by the change so it stays fixed
 												// on the grid.
-												scrollpos.Y-=tempy*2;
+												scrollpos.Y-=step*2;
 												mygradebookmain.mainform.AutoScrollPosition=scrollpos;
-												my += (mygradebookmain.mainform.AutoScrollPosition.Y+tot);
-												cor=false;
-												if (tot != mygradebookmain.mainform.AutoScrollPosition.Y)
+												my += (mygradebookmain.mainform.AutoScrollPosition.Y+prev);
+												bscroll=false;
+												if (prev != mygradebookmain.mainform.AutoScrollPosition.Y)
 												{
 													mygradebookmain.mainform.Refresh();
 												}
 											}
 										}
-										tempy=(e.X+Left-(mygradebookmain.mainform.Width-100));
-										if (tempy<0)
+										step=(e.X+Left-(mygradebookmain.mainform.Width-100));
+										if (step<0)
 										{
-											tempy=tempy*-1;
+											step=step*-1;
 										}
 										if (scrollpos.X<0)
 										{
@@ -284,21 +284,19 @@ namespace ElreMex
 										}
 										if (e.X+Left > mygradebookmain.mainform.Width-100)
 										{
-											if (cor)
+											if (bscroll)
 											{
-												tot=scrollpos.X;
-												scrollpos.X+=tempy*4;
+												prev=scrollpos.X;
+												scrollpos.X+=step*4;
 												mygradebookmain.mainform.AutoScrollPosition=scrollpos;
-												mx += (mygradebookmain.mainform.AutoScrollPosition.X+tot);
-												cor=false;
-												if (tot != mygradebookmain.mainform.AutoScrollPosition.X)
+												mx += (mygradebookmain.mainform.AutoScrollPosition.X+prev);
+												bscroll=false;
+												if (prev != mygradebookmain.mainform.AutoScrollPosition.X)
 												{
 													mygradebookmain.mainform.Refresh();
 												}
 											}
 										}
-											scroll=false;	
-										
 										scroll=false;
 									}
 									mygradebookmain.gbook.sections[gsec].subsections[gssec].txb_svalin[use].tselect();

@@ -125,7 +125,7 @@ namespace ElreMex
 		/// </summary>
 		public void OnMouseDown(object sender, MouseEventArgs e)
 		{
-			if((int)(e.Button) != (int)MouseButtons.Right)
+			if(e.Button != MouseButtons.Right)
 			{
 			this.mdown = true;
 			
@@ -205,7 +205,7 @@ namespace ElreMex
 										if(scrollpos.Y<0)
 											scrollpos.Y = scrollpos.Y*-1;									
 
-										int ty = ((e.Y+lbl_pval.Top)-(mygradebookmain.mainform.Height-100));
+										int step = ((e.Y+lbl_pval.Top)-(mygradebookmain.mainform.Height-100));
 									
 										scrollpos = mygradebookmain.mainform.AutoScrollPosition;
 										if(scrollpos.Y<0)
@@ -222,7 +222,7 @@ namespace ElreMex
 											// Scrolls four pixels for each pixel the cursor is
 											// past the 100-pixel margin. Example: 10 pixels past
 											// moves the view down 40.
-											scrollpos.Y += ty*4;
+											scrollpos.Y += step*4;
 											mygradebookmain.mainform.AutoScrollPosition = scrollpos;
 											// AutoScrollPosition reads back negative, so it is
 											// flipped before use. mx and my are shifted by the
@@ -235,9 +235,9 @@ namespace ElreMex
 											}
 										}
 										
-										ty = (e.X+lbl_pval.Left)-(mygradebookmain.mainform.Width-100);
-										if(ty<0)
-											ty*=-1;
+										step = (e.X+lbl_pval.Left)-(mygradebookmain.mainform.Width-100);
+										if(step<0)
+											step*=-1;
 									
 										if(scrollpos.X<0)
 											scrollpos.X = scrollpos.X*-1;
@@ -249,7 +249,7 @@ namespace ElreMex
 											if(bscroll==true)
 											{
 											old = scrollpos.X;
-											scrollpos.X += ty*4;
+											scrollpos.X += step*4;
 											mygradebookmain.mainform.AutoScrollPosition = scrollpos;
 											mx-= mygradebookmain.mainform.AutoScrollPosition.X*-1 - old;
 											bscroll = false;
@@ -315,26 +315,26 @@ namespace ElreMex
 										if(scrollpos.X<0)
 											scrollpos.X = scrollpos.X*-1;
 
-										int ty = 0;
+										int step = 0;
 										int old =0;
 									
-										ty = ((e.Y+lbl_pval.Top)-(mygradebookmain.mainform.Height-100));
+										step = ((e.Y+lbl_pval.Top)-(mygradebookmain.mainform.Height-100));
 											
 										if(e.Y+lbl_pval.Top > mygradebookmain.mainform.Height-100)
 										{
 											if(bscroll==true)
 											{
 											old = scrollpos.Y;
-											scrollpos.Y += ty*4;
+											scrollpos.Y += step*4;
 											mygradebookmain.mainform.AutoScrollPosition = scrollpos;
 											my-= mygradebookmain.mainform.AutoScrollPosition.Y*-1 - old;
 											bscroll = false;
 											}
 										}
 
-										ty = ((e.X+lbl_pval.Left)-100);
-										if(ty<0)
-											ty*=-1;
+										step = ((e.X+lbl_pval.Left)-100);
+										if(step<0)
+											step*=-1;
 									
 										if(scrollpos.X<0)
 											scrollpos.X = scrollpos.X*-1;
@@ -346,7 +346,7 @@ namespace ElreMex
 											if(bscroll==true)
 											{
 											old = scrollpos.X;
-											scrollpos.X -= ty*4;
+											scrollpos.X -= step*4;
 											mygradebookmain.mainform.AutoScrollPosition = scrollpos;
 											mx-= mygradebookmain.mainform.AutoScrollPosition.X*-1 - old;
 											bscroll = false;
