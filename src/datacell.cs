@@ -37,7 +37,7 @@ public class datacell : TextBox,ISerializable {
 		public datacell(int pindex) {
 			index = pindex;
 				// create cell, and setup events
-				this.KeyPress += new KeyPressEventHandler( txb_on_keydwn );
+				this.KeyPress += new KeyPressEventHandler( txb_on_keypress );
 				this.KeyUp += new KeyEventHandler( txb_on_keyup );
 				this.GotFocus += new System.EventHandler( on_foc );
 				this.LostFocus += new System.EventHandler( off_foc );
@@ -124,7 +124,7 @@ public class datacell : TextBox,ISerializable {
 
 
 				// create cell, and setup events
-				this.KeyPress += new KeyPressEventHandler( txb_on_keydwn );
+				this.KeyPress += new KeyPressEventHandler( txb_on_keypress );
 				this.KeyUp += new KeyEventHandler( txb_on_keyup );
 				this.GotFocus += new System.EventHandler( on_foc );
 				this.LostFocus += new System.EventHandler( off_foc );
@@ -337,7 +337,7 @@ public class datacell : TextBox,ISerializable {
 					}
 			}
 	}
-	public void txb_on_keydwn(object sender,KeyPressEventArgs e){
+	public void txb_on_keypress(object sender,KeyPressEventArgs e){
 			// if enter was pressed
 		if(e.KeyChar == '\r') { 
 					// Enter switches the cell to multiline only until the forward step further

@@ -27,7 +27,7 @@ namespace ElreMex {
 	index=pindex;
 	parent=Par;
 	
-	KeyPress += new KeyPressEventHandler(txb_on_keydwn);
+	KeyPress += new KeyPressEventHandler(txb_on_keypress);
 	KeyUp += new KeyEventHandler(txb_on_keyup);
 	LostFocus += new EventHandler(off_foc);	
 	TextChanged += new EventHandler(on_ch);	
@@ -62,7 +62,7 @@ namespace ElreMex {
         
         
 
-		KeyPress += new KeyPressEventHandler(txb_on_keydwn);
+		KeyPress += new KeyPressEventHandler(txb_on_keypress);
 		KeyUp += new KeyEventHandler(txb_on_keyup);
 		LostFocus += new EventHandler(off_foc);	
 		TextChanged += new EventHandler(on_ch);
@@ -227,7 +227,7 @@ namespace ElreMex {
 
 	
 
-	public void txb_on_keydwn(Object sender,KeyPressEventArgs e)
+	public void txb_on_keypress(Object sender,KeyPressEventArgs e)
     {
 
 	if(e.KeyChar=='\r')

@@ -35,7 +35,7 @@ namespace ElreMex
 	{
 	index=pindex;
 	parent=Par;
-	KeyPress += new KeyPressEventHandler(txb_on_keydwn);
+	KeyPress += new KeyPressEventHandler(txb_on_keypress);
 	KeyUp += new KeyEventHandler(txb_on_keyup);
 	GotFocus += new EventHandler(on_foc);
 	LostFocus += new EventHandler(off_foc);	
@@ -69,7 +69,7 @@ namespace ElreMex
         index = (int)info.GetValue("index",index.GetType());
         maxpoints = (double)info.GetValue("maxpoints",maxpoints.GetType());
         
-		KeyPress += new KeyPressEventHandler(txb_on_keydwn);
+		KeyPress += new KeyPressEventHandler(txb_on_keypress);
 		KeyUp += new KeyEventHandler(txb_on_keyup);
 		GotFocus += new EventHandler(on_foc);
 		LostFocus += new EventHandler(off_foc);	
@@ -227,7 +227,7 @@ return rst;
 
 	
 
-	public void txb_on_keydwn(Object sender,KeyPressEventArgs e)
+	public void txb_on_keypress(Object sender,KeyPressEventArgs e)
     {
 
 	// Multiline is switched on briefly so the Enter key reaches the box, then switched off below

@@ -15,7 +15,7 @@ namespace ElreMex
 		public lval(subsection spass)
 		{
 			spassed = spass;
-			this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txb_on_keydwn);
+			this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txb_on_keypress);
 			this.KeyUp += new KeyEventHandler(txb_on_keyup);
 			this.GotFocus += new EventHandler(on_foc);
 			this.TextChanged += new EventHandler(on_ch);
@@ -72,7 +72,7 @@ namespace ElreMex
 				}
 			}
 		}
-		public void txb_on_keydwn(object sender, KeyPressEventArgs e)
+		public void txb_on_keypress(object sender, KeyPressEventArgs e)
 		{
 			// Enter switches the box to multiline and then back within the same key press, before
 			// tupdate runs.

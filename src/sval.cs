@@ -20,7 +20,7 @@ namespace ElreMex
 		public sval(subsection spass)
 		{
 			spassed = spass; 
-			this.KeyPress += new KeyPressEventHandler (this.txb_on_keydwn);
+			this.KeyPress += new KeyPressEventHandler (this.txb_on_keypress);
 			this.KeyUp += new KeyEventHandler (this.txb_on_keyup);
 			this.GotFocus += new System.EventHandler(on_foc);
 			this.TextChanged += new System.EventHandler(on_ch);
@@ -138,7 +138,7 @@ namespace ElreMex
 		/// <summary>
 		/// Enter or a space (outside the name column) triggers a recalculation.
 		/// </summary>
-		public void txb_on_keydwn(object sender,System.Windows.Forms.KeyPressEventArgs e)
+		public void txb_on_keypress(object sender,System.Windows.Forms.KeyPressEventArgs e)
 		{
 			if(e.KeyChar == (char)Keys.Return)
 			{

@@ -178,7 +178,7 @@ namespace ElreMex.Tests
 			frm_main f = gui.mainwindow();
 			datacell a = gui.cell(2, 0, 0);
 			f.ActiveControl = a;
-			a.txb_on_keydwn(a, new KeyPressEventArgs('\r'));
+			a.txb_on_keypress(a, new KeyPressEventArgs('\r'));
 			Assert.Same(gui.cell(2, 0, 1), f.ActiveControl);
 			datacell c = gui.cell(2, 0, 1);
 			c.txb_on_keyup(c, new KeyEventArgs(Keys.Right));
