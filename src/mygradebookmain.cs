@@ -30,7 +30,6 @@ namespace ElreMex
 			// A single argument makes a new form from that argument in place of the default one.
 			if (args.Length == 1)
 			{
-                mainform = null;
 				mainform=new frm_main(args[0],true);
 			}
 			System.Windows.Forms.Application.Run(mainform);
